@@ -36,7 +36,7 @@ public class CharacterController : MonoBehaviour
 
         // Steps play only while grounded and moving, and the isPlaying check keeps clips from
         // stacking.
-        if(isGrounded == true && (Mathf.Abs(moveHorizontal) > 0.1f || Mathf.Abs(moveVertical) > 0.1f))
+        if(isGrounded == true && (Mathf.Abs(Input.GetAxis("Horizontal")) > 0.1f || Mathf.Abs(Input.GetAxis("Vertical")) > 0.1f))
         {
             if(!step.isPlaying){step.PlayOneShot(stepVoice);}
         }
