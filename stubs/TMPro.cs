@@ -1,10 +1,9 @@
 // Stand-in for TextMeshPro: a UI text that holds what it shows.
 using UnityEngine;
 
-namespace TMPro
+namespace TMPro;
+
+public class TextMeshProUGUI : Component
 {
-    public class TextMeshProUGUI : Component
-    {
-        public string text;
-    }
+    public string text;
 }
