@@ -23,6 +23,7 @@ public class FireSettings : MonoBehaviour
     public AudioClip fireVoice;
 
     private RaycastHit hit;
+    private bool reloading;
 
     void Start()
     {
@@ -48,8 +49,7 @@ public class FireSettings : MonoBehaviour
             fireTime = Time.time + fireRate;
         }
 
-        // Nothing blocks a second R press during the wait, so each press starts its own reload.
-        if (ammo != 30 && Input.GetKeyDown(KeyCode.R) && magazine > 0)
+        if (ammo != 30 && Input.GetKeyDown(KeyCode.R) && magazine > 0 && !reloading)
         {
             StartCoroutine(MagazineChange());
         }
@@ -76,10 +76,12 @@ public class FireSettings : MonoBehaviour
 
     System.Collections.IEnumerator MagazineChange() 
     {
+        reloading = true;
         Debug.Log("Magazine changing");
         yield return new WaitForSeconds(3f); 
         ammo = 30;
         magazine--;
+        reloading = false;
         Debug.Log("Magazine changed");
     }
 }

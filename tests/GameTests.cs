@@ -69,7 +69,8 @@ public class GameTests
     public void Reload()
     {
         Game.Play("*10");
-        Game.Play("Mouse0");
+        Game.Play("Mouse0 R");
+        Game.Play("");
         Assert.Contains("\"29 / 60\"", Game.Play("R*140"));
         Assert.Contains("\"30 / 30\"", Game.Play("*20"));
         Camera.main.GetComponent<FireSettings>().magazine = 0;
